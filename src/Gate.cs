@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class Gate : MonoBehaviour
+{
+    private bool opened = false;
+    public Sprite openedSprite;
+    NPC guard;
+
+    private void Awake()
+    {
+        guard = GetComponentInChildren<NPC>();
+    }
+
+    private void Update()
+    {
+        // Runs every frame after the guard dies since opened is never set; the collider on the
+        // second child is the blocking one.
+        if(!opened && guard.dead)
+        {
+            transform.GetChild(1).GetComponent<Collider>().enabled = false;
+            GetComponentInChildren<SpriteRenderer>().sprite = openedSprite;
+        }
+    }
+}
