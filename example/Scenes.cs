@@ -1,0 +1,239 @@
+// The host's part: the two scenes, built in code where Unity would load its scene files. Values
+// set here stand in for the inspector's. Art is blank named sprites; sounds are named clips.
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    static bool registered;
+
+    public static void Register()
+    {
+        if (registered) return;
+        registered = true;
+        Engine.AddScene(Menu);
+        Engine.AddScene(Game);
+    }
+
+    static GameObject Obj(string name, float x = 0, float z = 0, GameObject parent = null, string tag = "Untagged", int layer = 0, bool active = true)
+    {
+        var g = new GameObject(name) { tag = tag, layer = layer };
+        if (parent != null) g.transform.SetParent(parent.transform, false);
+        g.transform.localPosition = new Vector3(x, 0, z);
+        g.SetActive(active);
+        return g;
+    }
+
+    static SpriteRenderer Art(GameObject g, string sprite)
+    {
+        var r = g.AddComponent<SpriteRenderer>();
+        r.sprite = new Sprite(sprite);
+        return r;
+    }
+
+    static BoxCollider Box(GameObject g, float size = 1f, bool trigger = false)
+    {
+        var b = g.AddComponent<BoxCollider>();
+        b.size = new Vector3(size, 1, size);
+        b.isTrigger = trigger;
+        return b;
+    }
+
+    static AudioClip Clip(string name, float length = 0.5f) => new AudioClip(name, length);
+
+    static AudioSource Sound(GameObject g, AudioClip clip = null)
+    {
+        var a = g.AddComponent<AudioSource>();
+        a.clip = clip;
+        return a;
+    }
+
+    static Text Label(GameObject g, string text)
+    {
+        var t = g.AddComponent<Text>();
+        t.text = text;
+        return t;
+    }
+
+    static CanvasRenderer Panel(string name, GameObject parent, bool active = true)
+    {
+        var g = Obj(name, parent: parent, active: active);
+        return g.AddComponent<CanvasRenderer>();
+    }
+
+    /// <summary>An object on layer 9, which the mouse can use.</summary>
+    static T Usable<T>(string name, float x, float z, string description, GameObject parent = null) where T : SelectableObject, new()
+    {
+        var g = Obj(name, x, z, parent, layer: 9);
+        Art(g, name);
+        Box(g);
+        var s = g.AddComponent<T>();
+        s.description = description;
+        return s;
+    }
+
+    static PickUppable Item(string name, float x, float z, string description, bool heavy = false)
+    {
+        var item = Usable<PickUppable>(name, x, z, description);
+        item.isHeavy = heavy;
+        item.gameObject.AddComponent<Rigidbody>().drag = 10f;
+        return item;
+    }
+
+    static void Menu()
+    {
+        var canvas = Obj("Canvas");
+        var start = Obj("Start", parent: canvas);
+        Label(start, "Start");
+        start.AddComponent<MenuScript>();
+    }
+
+    static void Game()
+    {
+        var cam = Obj("Main Camera", tag: "MainCamera");
+        cam.transform.position = new Vector3(0, 10, 0);
+        cam.AddComponent<Camera>();
+        var follow = cam.AddComponent<SmoothCameraFollow>();
+        cam.AddComponent<CameraStretch>().angle = 30f;
+        var shake = cam.AddComponent<CameraShake>();
+        shake.enabled = false;
+        shake.shakeDuration = 2f;
+
+        var selection = Obj("Selection", tag: "Selection");
+        Art(selection, "SelectionNear");
+
+        // The canvas: core UI, tutorials, lose screen and win text.
+        var canvas = Obj("Canvas", tag: "Canvas");
+        var ui = canvas.AddComponent<UIController>();
+        var hearts = Panel("Hearts", canvas);
+        var hotbar = Panel("Hotbar", canvas);
+        var fuelBar = Panel("FuelBar", canvas);
+        var fuelSlider = fuelBar.gameObject.AddComponent<Slider>();
+        var fuelText = Label(Obj("FuelText", parent: fuelBar.gameObject), "");
+        var decayText = Label(Obj("DecayText", parent: fuelBar.gameObject), "");
+        Obj("BossBar", parent: canvas, tag: "Slider").AddComponent<Slider>();
+        ui.coreUI = new[] { hearts, hotbar, fuelBar };
+        ui.tut1 = Tutorial("MoveTutorial", canvas, "Walk with the arrow keys", "Click things near you to use them");
+        ui.tut2 = Tutorial("FireTutorial", canvas, "Feed the fire before it goes out", "Grow it past the marks on the bar");
+        ui.tut3 = Tutorial("ItemTutorial", canvas, "Pick items with 1-5 or the wheel", "Right click to look at things");
+        ui.fadeDuration = 2f;
+        ui.tutFadeDuration = 1.5f;
+        var loseScreen = Obj("LoseScreen", parent: canvas, active: false);
+        Label(loseScreen, "The fire went out");
+        Obj("Restart", parent: loseScreen).AddComponent<ReloadHandler>();
+        ui.winText = Obj("WinText", parent: canvas, active: false);
+        Label(ui.winText, "You won!");
+
+        var heart = Obj("Heart").MakePrefab();
+        heart.AddComponent<Image>().sprite = new Sprite("HeartFull");
+        var slot = Obj("Slot").MakePrefab();
+        slot.AddComponent<Image>();
+        Obj("Icon", parent: slot).AddComponent<Image>().color = new Color(0, 0, 0, 0);
+        var thought = Obj("Thought").MakePrefab();
+        Label(Obj("Text", parent: thought), "");
+        var deadBody = Obj("DeadBody").MakePrefab();
+        Art(deadBody, "DeadBody");
+
+        var tutorial = Obj("Tutorial", 0, 2);
+        Art(Obj("Arrows", parent: tutorial), "TutorialArrows").sharedMaterial = new Material("TutorialMaterial");
+
+        // The player: body, hand with the held-item anchor, feet, shadow and lantern.
+        var player = Obj("Player", tag: "Player");
+        player.AddComponent<Rigidbody>().drag = 8f;
+        Box(player, 0.8f);
+        player.AddComponent<BoxCollider2D>().size = new Vector3(0.8f, 0.8f, 0);
+        var voice = Sound(player);
+        var body = Obj("Body", parent: player);
+        Art(body, "Player");
+        var animator = body.AddComponent<Animator>();
+        Obj("HeldSpot", 0.6f, 0, Obj("Hand", parent: player));
+        var feet = Sound(Obj("Feet", parent: player));
+        Art(Obj("Shadow", parent: player), "Shadow");
+        Obj("Lantern", parent: player).AddComponent<Light>();
+
+        var action = player.AddComponent<PlayerAction>();
+        action.maxHp = 6;
+        action.healRate = 5f;
+        action.thoughtPrefab = thought;
+        action.audioSource = voice;
+        action.hurtSound = Clip("Hurt");
+        action.loseUI = loseScreen;
+        action.selectionnear = new Sprite("SelectionNear");
+        action.selectionfar = new Sprite("SelectionFar");
+        action.hpUI = hearts.gameObject;
+        action.heartPrefab = heart;
+        action.heartFull = new Sprite("HeartFull");
+        action.heartHalf = new Sprite("HeartHalf");
+        action.heartEmpty = new Sprite("HeartEmpty");
+        action.deadBody = deadBody;
+        var inventory = player.AddComponent<PlayerInventory>();
+        inventory.invUI = hotbar.gameObject;
+        inventory.slotPrefab = slot;
+        inventory.activeSlotColor = new Color(1f, 0.85f, 0.3f, 1f);
+        var movement = player.AddComponent<PlayerMovement>();
+        movement.tutorial = tutorial;
+        movement.footstepSounds = new[] { Clip("Step1", 0.3f), Clip("Step2", 0.3f) };
+        movement.audioSource = feet;
+        movement.an = animator;
+        follow.target = player.transform;
+
+        var sun = Obj("Sun");
+        sun.AddComponent<Animation>();
+        var sunScript = sun.AddComponent<Sun>();
+        sunScript.lights = new[] { Obj("SunLight", parent: sun).AddComponent<Light>(), Obj("FillLight", parent: sun).AddComponent<Light>() };
+        sunScript.fightColor = new Color(1f, 0.25f, 0.1f, 1f);
+
+        var music = Obj("Music");
+        var musicController = music.AddComponent<MusicController>();
+        musicController.audioSource = Sound(music);
+        var bossMusic = Obj("BossMusic", parent: music);
+        musicController.bossFight = Sound(bossMusic, Clip("BossTheme", 200f));
+        musicController.musicClips = new[] { Clip("Theme1", 120f), Clip("Theme2", 120f), Clip("Theme3", 120f) };
+        ui.bossFightMusic = bossMusic;
+
+        // The fire: four stages on layer 9, each with logs, flames and glow.
+        var fire = Obj("Fire", 0, 5);
+        var fireplace = fire.AddComponent<Fireplace>();
+        for (int s = 0; s < 4; s++)
+        {
+            var stage = Usable<FireplaceStage>("Stage" + s, 0, 0, "A fireplace. It needs fuel.", fire);
+            stage.gameObject.SetActive(s == 0);
+            Art(Obj("Logs", parent: stage.gameObject), "Logs" + s);
+            Obj("Flames", parent: stage.gameObject, active: s > 0).AddComponent<ParticleSystem>().Play();
+            Obj("Glow", parent: stage.gameObject, active: s > 0).AddComponent<Light>();
+        }
+        fireplace.fireBurst = Obj("Burst", parent: fire).AddComponent<ParticleSystem>();
+        fireplace.rewardParticle = Obj("RewardSpot", 2, 0, fire).AddComponent<ParticleSystem>();
+        fireplace.loseSmoke = Obj("Smoke", parent: fire).AddComponent<ParticleSystem>();
+        fireplace.audioSource = Sound(fire);
+        fireplace.fireSounds = new[] { Clip("Crackle1", 1f), Clip("Crackle2", 1f) };
+        fireplace.loseSound = Clip("LoseSound", 3f);
+        fireplace.slider = fuelSlider;
+        fireplace.fuelText = fuelText;
+        fireplace.decayText = decayText;
+        fireplace.tutorial = tutorial;
+        fireplace.player = player;
+        fireplace.mainCamera = cam.GetComponent<Camera>();
+        fireplace.sun = sun;
+        fireplace.musicController = music;
+        fireplace.LoseUI = loseScreen;
+
+        Item("Match", 1, 1, "A match. It could light something.");
+        World(fireplace);
+    }
+
+    static CanvasRenderer[] Tutorial(string name, GameObject canvas, string first, string second)
+    {
+        var panel = Panel(name, canvas);
+        var step1 = Panel("Step1", panel.gameObject, false);
+        Label(step1.gameObject, first);
+        var step2 = Panel("Step2", panel.gameObject, false);
+        Label(step2.gameObject, second);
+        return new[] { panel, step1, step2 };
+    }
+
+    /// <summary>The rest of the world, added by the other jobs.</summary>
+    static void World(Fireplace fireplace)
+    {
+    }
+}
