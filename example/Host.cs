@@ -82,16 +82,16 @@ public class Host
             case "key":
                 if (n.Length != 1 || n[0] < 0 || n[0] > 9) throw new FormatException();
                 Input.PressKey(KeyCode.Alpha0 + (int)n[0]);
-                Frames(1);
+                Frames(2);
                 return "";
             case "scroll":
                 if (words.Length != 2 || (words[1] != "up" && words[1] != "down")) throw new FormatException();
                 Input.SetAxis("Mouse ScrollWheel", words[1] == "up" ? 0.1f : -0.1f);
-                Frames(1);
+                Frames(2);
                 return "";
             case "drop":
                 Input.PressButton("Drop");
-                Frames(1);
+                Frames(2);
                 return "";
             case "show":
                 var text = new StringBuilder();

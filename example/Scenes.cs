@@ -235,5 +235,11 @@ public static partial class Scenes
     /// <summary>The rest of the world, added by the other jobs.</summary>
     static void World(Fireplace fireplace)
     {
+        Item("Stone", -1, 1, "A smooth stone.");
+        Item("Feather", -1, -1, "A light feather.");
+        Item("Pebble", 0, -2, "A small pebble.");
+        Item("Leaf", -2, 0, "A dry leaf.");
+        Item("Twig", 1.5f, -2.2f, "A thin twig.");
+        Item("Crate", 2, -1, "A heavy crate. It takes both hands.", heavy: true);
     }
 }
