@@ -241,5 +241,84 @@ public static partial class Scenes
         Item("Leaf", -2, 0, "A dry leaf.");
         Item("Twig", 1.5f, -2.2f, "A thin twig.");
         Item("Crate", 2, -1, "A heavy crate. It takes both hands.", heavy: true);
+        Gathering();
+    }
+
+    static GameObject Prefab(string name)
+    {
+        var g = Obj(name).MakePrefab();
+        Art(g, name);
+        return g;
+    }
+
+    static GameObject Fuel(string name, int burnValue)
+    {
+        var fuel = Item(name, 0, 0, "It would burn well.");
+        fuel.gameObject.AddComponent<Burnable>().burnValue = burnValue;
+        return fuel.gameObject;
+    }
+
+    /// <summary>Trees, rocks and the uranium tank to break, tools, the bucket, oil, the refinery and the lever.</summary>
+    static void Gathering()
+    {
+        var wood = Fuel("Wood", 20).MakePrefab();
+        Fuel("Wood", 20).transform.position = new Vector3(3, 0, 1);
+        Gatherable("Tree", -7, 3, 3, Prefab("Stump"), wood, "Axe", "Axe(Clone)");
+        Gatherable("Rock", -7, 5, 2, Prefab("Rubble"), Fuel("Coal", 40).MakePrefab(), "Pickaxe", "Pickaxe(Clone)");
+        Gatherable("Bush", -7, 1, 1, null, Item("Berries", 0, 0, "Sweet berries.").gameObject.MakePrefab());
+        Item("Axe", -4, 3, "An axe for trees.");
+        Item("Pickaxe", -4, 5, "A pickaxe for rocks.");
+        var sword = Item("Sword", -4, 7, "A sharp sword.");
+        sword.gameObject.AddComponent<MeleeWeapon>();
+        var tank = Usable<UraniumTank>("UraniumTank", -7, 7, "A sealed tank. Something glows inside.");
+        tank.destroyedPrefab = Prefab("BrokenTank");
+        tank.materialPrefab = Fuel("Uranium", 100).MakePrefab();
+        tank.clip = Clip("Clang");
+
+        var bucket = Item("Bucket", 4, 3, "An empty bucket.").gameObject.AddComponent<Bucket>();
+        bucket.defaultSprite = bucket.GetComponent<SpriteRenderer>().sprite;
+        foreach (var (name, z) in new[] { ("Oil", 3f), ("OilSpill", 1.5f) })
+        {
+            var oil = Usable<Liquid>(name, 6, z, "A pool of crude oil.");
+            oil.liquidName = "Oil";
+            oil.burnValue = 50;
+            oil.bucketSprite = new Sprite("BucketOil");
+            oil.destroyedPrefab = Prefab("OilStain");
+            oil.clip = Clip("Slosh");
+        }
+
+        var refineryGroup = Obj("RefineryGroup", 6, 6);
+        Art(Obj("RefinerySprite", parent: refineryGroup), "RefineryEmpty");
+        var refinery = Usable<Refinery>("Refinery", 0, 0, "A refinery. It turns oil into fuel.", refineryGroup);
+        refinery.timeToRefine = 8f;
+        refinery.sprite1 = new Sprite("RefineryEmpty");
+        refinery.sprite2 = new Sprite("RefineryWorking");
+        refinery.sprite3 = new Sprite("RefineryDone");
+        refinery.clockPrefab = Obj("Clock").MakePrefab();
+        refinery.clockPrefab.AddComponent<Timer>();
+        Art(Obj("Face", parent: refinery.clockPrefab), "ClockFace");
+        var tap = Usable<RefineryBucket>("RefineryTap", 1.5f, 0, "The refinery's tap.", refineryGroup);
+        tap.liquidName = "Fuel";
+        tap.burnValue = 150;
+        tap.bucketSprite = new Sprite("BucketFuel");
+        tap.clip = Clip("Pour");
+
+        var barrier = Obj("Barrier", 6, -3);
+        Art(barrier, "BarrierClosed");
+        Box(barrier);
+        var lever = Usable<Lever>("Lever", 4, -3, "A rusty lever.");
+        lever.target = barrier;
+        lever.targetSpriteSwitch = new Sprite("BarrierOpen");
+        lever.audioSource = Sound(lever.gameObject, Clip("LeverClick"));
+    }
+
+    static void Gatherable(string name, float x, float z, int durability, GameObject destroyed, GameObject material, params string[] tools)
+    {
+        var g = Usable<Gatherable>(name, x, z, "It could be broken for materials.");
+        g.validItems = tools;
+        g.durability = durability;
+        g.destroyedPrefab = destroyed;
+        g.materialPrefab = material;
+        g.clip = Clip("Hit" + name);
     }
 }

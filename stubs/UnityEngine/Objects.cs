@@ -208,6 +208,7 @@ namespace UnityEngine
             parentTransform?.children.Remove(this);
             parentTransform = newParent;
             newParent?.children.Add(this);
+            if (newParent != null && !newParent.gameObject.inScene) Engine.Leave(gameObject);
             if (worldPositionStays)
             {
                 position = pos;
