@@ -199,7 +199,10 @@ public static partial class Scenes
             var stage = Usable<FireplaceStage>("Stage" + s, 0, 0, "A fireplace. It needs fuel.", fire);
             stage.gameObject.SetActive(s == 0);
             Art(Obj("Logs", parent: stage.gameObject), "Logs" + s);
-            Obj("Flames", parent: stage.gameObject, active: s > 0).AddComponent<ParticleSystem>().Play();
+            var flames = Obj("Flames", parent: stage.gameObject, active: s > 0).AddComponent<ParticleSystem>();
+            var emission = flames.emission;
+            emission.rateOverTime = new ParticleSystem.MinMaxCurve(50f);
+            flames.Play();
             Obj("Glow", parent: stage.gameObject, active: s > 0).AddComponent<Light>();
         }
         fireplace.fireBurst = Obj("Burst", parent: fire).AddComponent<ParticleSystem>();
@@ -217,6 +220,9 @@ public static partial class Scenes
         fireplace.sun = sun;
         fireplace.musicController = music;
         fireplace.LoseUI = loseScreen;
+        fireplace.initialFuel = 30f;
+        fireplace.initialDecayGrowth = 0.02f;
+        fireplace.stageTresholds = new[] { 60f, 150f, 300f, 500f };
 
         Item("Match", 1, 1, "A match. It could light something.");
         World(fireplace);
@@ -241,7 +247,7 @@ public static partial class Scenes
         Item("Leaf", -2, 0, "A dry leaf.");
         Item("Twig", 1.5f, -2.2f, "A thin twig.");
         Item("Crate", 2, -1, "A heavy crate. It takes both hands.", heavy: true);
-        Gathering();
+        Gathering(fireplace);
     }
 
     static GameObject Prefab(string name)
@@ -259,12 +265,12 @@ public static partial class Scenes
     }
 
     /// <summary>Trees, rocks and the uranium tank to break, tools, the bucket, oil, the refinery and the lever.</summary>
-    static void Gathering()
+    static void Gathering(Fireplace fireplace)
     {
         var wood = Fuel("Wood", 20).MakePrefab();
         Fuel("Wood", 20).transform.position = new Vector3(3, 0, 1);
         Gatherable("Tree", -7, 3, 3, Prefab("Stump"), wood, "Axe", "Axe(Clone)");
-        Gatherable("Rock", -7, 5, 2, Prefab("Rubble"), Fuel("Coal", 40).MakePrefab(), "Pickaxe", "Pickaxe(Clone)");
+        var rock = Gatherable("Rock", -7, 5, 2, Prefab("Rubble"), Fuel("Coal", 40).MakePrefab(), "Pickaxe", "Pickaxe(Clone)");
         Gatherable("Bush", -7, 1, 1, null, Item("Berries", 0, 0, "Sweet berries.").gameObject.MakePrefab());
         Item("Axe", -4, 3, "An axe for trees.");
         Item("Pickaxe", -4, 5, "A pickaxe for rocks.");
@@ -274,6 +280,7 @@ public static partial class Scenes
         tank.destroyedPrefab = Prefab("BrokenTank");
         tank.materialPrefab = Fuel("Uranium", 100).MakePrefab();
         tank.clip = Clip("Clang");
+        fireplace.rewards = new[] { wood, rock.materialPrefab, tank.materialPrefab };
 
         var bucket = Item("Bucket", 4, 3, "An empty bucket.").gameObject.AddComponent<Bucket>();
         bucket.defaultSprite = bucket.GetComponent<SpriteRenderer>().sprite;
@@ -312,7 +319,7 @@ public static partial class Scenes
         lever.audioSource = Sound(lever.gameObject, Clip("LeverClick"));
     }
 
-    static void Gatherable(string name, float x, float z, int durability, GameObject destroyed, GameObject material, params string[] tools)
+    static Gatherable Gatherable(string name, float x, float z, int durability, GameObject destroyed, GameObject material, params string[] tools)
     {
         var g = Usable<Gatherable>(name, x, z, "It could be broken for materials.");
         g.validItems = tools;
@@ -320,5 +327,6 @@ public static partial class Scenes
         g.destroyedPrefab = destroyed;
         g.materialPrefab = material;
         g.clip = Clip("Hit" + name);
+        return g;
     }
 }

@@ -1,0 +1,143 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static Play;
+
+public class FireTests
+{
+    static readonly string[] Light = { "start", "click 1 1", "move 0 1 0.5", "click 0 5" };
+    static Fireplace Fire => Get<Fireplace>("Fire");
+    static Transform Camera => Find("Main Camera").transform;
+
+    static Host Lit(params string[] more)
+    {
+        var host = Game(Light);
+        foreach (var c in more) host.Run(c);
+        return host;
+    }
+
+    [Fact]
+    public void MatchLightsTheFire()
+    {
+        var host = Game("start", "move 0 1 0.5", "click 0 5");
+        Assert.False(Fire.fireStarted);
+        host = Lit();
+        Assert.True(Fire.fireStarted);
+        Assert.Equal(30f, Fire.currentFuel);
+        Assert.Null(Get<PlayerInventory>("Player").held);
+        Assert.Null(Find("Match"));
+        Assert.True(Find("Stage0").transform.GetChild(1).gameObject.activeSelf);
+        host.Run("wait 2");
+        Assert.InRange(Get<CanvasRenderer>("Hotbar").GetAlpha(), 0.5f, 1f);
+        Assert.Equal(5f, Camera.position.z, 1);
+        host.Run("wait 2");
+        Assert.False(Find("Tutorial").activeSelf);
+        Assert.True(Get<SpriteRenderer>("Arrows").material.GetFloat("_Size") >= 1f);
+        host.Run("wait 7");
+        Assert.Equal(2.5f, Camera.position.z, 1);
+    }
+
+    [Fact]
+    public void WoodAndBucketFeedTheFire()
+    {
+        var host = Lit("move 1 0 0.3", "click 3 1", "click 0 5");
+        Assert.Equal(50f, Fire.currentFuel);
+        Assert.Equal(50f, Fire.slider.value);
+        Assert.Null(Find("Wood"));
+        Assert.Null(Find("Hotbar").transform.GetChild(0).GetChild(0).GetComponent<Image>().sprite);
+        Assert.True(Fire.fireBurst.isPlaying);
+        Assert.StartsWith("Crackle", Fire.audioSource.Sounding.name);
+        Assert.Equal("50.0", Fire.fuelText.text);
+        host.Run("move 1 0 0.7");
+        host.Run("click 4 3");
+        host.Run("click 0 5"); // an empty bucket adds nothing
+        Assert.Equal(50f, Fire.accumulatedFuel);
+        host.Run("click 6 3");
+        host.Run("move -1 0 0.9");
+        host.Run("click 0 5");
+        Assert.Equal(100f, Fire.accumulatedFuel);
+        var bucket = Get<Bucket>("Bucket");
+        Assert.Null(bucket.content);
+        Assert.Equal(bucket, Get<PlayerInventory>("Player").held.GetComponent<Bucket>());
+    }
+
+    [Fact]
+    public void FuelDrainsFrom26SecondsOnAndSpeedsUp()
+    {
+        var host = Lit("wait 24");
+        Assert.Equal(30f, Fire.currentFuel);
+        host.Run("wait 10");
+        float fuel = Fire.currentFuel, rate = Fire.decayRate;
+        Assert.InRange(fuel, 28f, 29.9f);
+        host.Run("wait 20");
+        Assert.True(Fire.decayRate > rate);
+        Assert.Equal("-" + Fire.decayRate.ToString("0.00") + " /s", Fire.decayText.text);
+    }
+
+    [Fact]
+    public void FireGrowsOneStagePerFeedingAndGivesItsReward()
+    {
+        var host = Lit("move 1 0 0.3", "click 3 1", "click 0 5", "move -1 0 1.3", "move 0 1 0.7", "click -4 7");
+        for (int i = 0; i < 5; i++) host.Run("click -7 7");
+        host.Run("click -6.5 6.5");
+        host.Run("key 2");
+        host.Run("move 1 0 0.8");
+        host.Run("click 0 5");
+        Assert.Equal(150f, Fire.accumulatedFuel);
+        Assert.False(Find("Stage0").activeSelf);
+        Assert.True(Find("Stage1").activeSelf);
+        Assert.False(Find("Stage2").activeSelf);
+        Assert.Equal(Fire.transform, Camera.GetComponent<SmoothCameraFollow>().target);
+        Assert.Null(Find("Wood(Clone)"));
+        host.Run("wait 8");
+        Assert.Equal(new Vector3(2, 0, 5).x, Find("Wood(Clone)").transform.position.x);
+        Assert.InRange(Fire.slider.maxValue, 120f, 150f);
+        host.Run("click -6.5 5.5"); // out of reach: walk back for another uranium
+        host.Run("move -1 0 0.8");
+        host.Run("click -6.5 5.5");
+        host.Run("move 1 0 0.8");
+        host.Run("click 0 5");
+        Assert.True(Find("Stage2").activeSelf);
+    }
+
+    [Fact]
+    public void EmptyFireLosesAndRestartBringsAFreshGame()
+    {
+        var host = Lit("wait 90");
+        Assert.Equal("There is no Restart button on screen.\n", host.Run("restart"));
+        host.Run("wait 7");
+        Assert.True(Find("LoseScreen").activeSelf);
+        Assert.Equal(Fire.transform, Camera.GetComponent<SmoothCameraFollow>().target);
+        Assert.False(Find("Stage0").transform.GetChild(1).GetComponent<ParticleSystem>().isPlaying);
+        Assert.True(Find("Smoke").GetComponent<ParticleSystem>().isPlaying);
+        Assert.Equal("LoseSound", Fire.audioSource.Sounding.name);
+        host.Run("move 1 0 1");
+        Assert.Equal(0f, Find("Player").transform.position.x);
+        Assert.Equal("", host.Run("restart"));
+        Assert.False(Fire.fireStarted);
+        Assert.NotNull(Find("Match"));
+        Assert.False(Find("LoseScreen").activeSelf);
+    }
+
+    [Fact]
+    public void TutorialsShowStepByStepThenStop()
+    {
+        var host = Lit("wait 11");
+        var first = Find("MoveTutorial").transform;
+        Assert.True(first.GetChild(0).gameObject.activeSelf);
+        Assert.InRange(first.GetChild(0).GetComponent<CanvasRenderer>().GetAlpha(), 0.1f, 1f);
+        Assert.False(first.GetChild(1).gameObject.activeSelf);
+        host.Run("wait 3");
+        Assert.True(first.GetChild(1).gameObject.activeSelf);
+        host.Run("wait 4");
+        Assert.InRange(Get<CanvasRenderer>("FireTutorial").GetAlpha(), 0.1f, 1f);
+        host.Run("wait 20");
+        foreach (var name in new[] { "MoveTutorial", "FireTutorial", "ItemTutorial" })
+        {
+            var panel = Find(name).transform;
+            Assert.Equal(0f, panel.GetComponent<CanvasRenderer>().GetAlpha(), 2);
+            Assert.Equal(0f, panel.GetChild(0).GetComponent<CanvasRenderer>().GetAlpha(), 2);
+            Assert.Equal(0f, panel.GetChild(1).GetComponent<CanvasRenderer>().GetAlpha(), 2);
+        }
+    }
+}
