@@ -248,6 +248,7 @@ public static partial class Scenes
         Item("Twig", 1.5f, -2.2f, "A thin twig.");
         Item("Crate", 2, -1, "A heavy crate. It takes both hands.", heavy: true);
         Gathering(fireplace);
+        Boss(fireplace);
     }
 
     static GameObject Prefab(string name)
@@ -328,5 +329,43 @@ public static partial class Scenes
         g.materialPrefab = material;
         g.clip = Clip("Hit" + name);
         return g;
+    }
+
+    /// <summary>The demon that the last stage calls, its fireballs, and the gun.</summary>
+    static void Boss(Fireplace fireplace)
+    {
+        var demon = Usable<Demon>("Demon", 0, 0, "A demon of fire!");
+        demon.gameObject.tag = "Demon";
+        demon.gameObject.AddComponent<Rigidbody>().drag = 5f;
+        demon.audioSource = Sound(demon.gameObject, Clip("DemonHurt"));
+        demon.an = demon.gameObject.AddComponent<Animator>();
+        demon.idleTime = 3;
+        demon.moveTime = 2;
+        demon.moveSpeed = 3;
+        demon.fireballSpeed = 6f;
+        var fireball = Prefab("Fireball");
+        fireball.AddComponent<Fireball>();
+        fireball.AddComponent<Rigidbody>();
+        Box(fireball, 0.5f, true);
+        demon.fireball = fireball;
+        demon.endExplosion = Prefab("Explosion");
+        demon.endExplosion.AddComponent<ParticleSystem>().Play();
+        fireplace.demon = demon.gameObject.MakePrefab();
+
+        var gun = Obj("Gun", 3, -3, layer: 9);
+        Art(gun, "Gun");
+        Box(gun);
+        gun.AddComponent<Rigidbody>().drag = 10f;
+        var gunScript = gun.AddComponent<Gun>();
+        gunScript.description = "A gun. Click away from things to shoot.";
+        gunScript.damage = 25;
+        gunScript.knockback = 1f;
+        gunScript.firerate = 0.3f;
+        var bullet = Prefab("Bullet");
+        bullet.AddComponent<Bullet>().speed = 15f;
+        bullet.GetComponent<Bullet>().time = 2f;
+        bullet.AddComponent<Rigidbody>();
+        Box(bullet, 0.3f, true);
+        gunScript.bulletPrefab = bullet;
     }
 }
