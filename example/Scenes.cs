@@ -249,6 +249,7 @@ public static partial class Scenes
         Item("Crate", 2, -1, "A heavy crate. It takes both hands.", heavy: true);
         Gathering(fireplace);
         Boss(fireplace);
+        Characters();
     }
 
     static GameObject Prefab(string name)
@@ -358,7 +359,7 @@ public static partial class Scenes
         gun.AddComponent<Rigidbody>().drag = 10f;
         var gunScript = gun.AddComponent<Gun>();
         gunScript.description = "A gun. Click away from things to shoot.";
-        gunScript.damage = 25;
+        gunScript.damage = 50;
         gunScript.knockback = 1f;
         gunScript.firerate = 0.3f;
         var bullet = Prefab("Bullet");
@@ -367,5 +368,62 @@ public static partial class Scenes
         bullet.AddComponent<Rigidbody>();
         Box(bullet, 0.3f, true);
         gunScript.bulletPrefab = bullet;
+    }
+
+    /// <summary>Townsfolk, an enemy, the gate and its guard, the spearman, and a follower.</summary>
+    static void Characters()
+    {
+        var speech = Obj("Speech").MakePrefab();
+        Label(Obj("Text", parent: speech), "");
+        var villager = Character("Villager", -14, -14, 6, speech);
+        var walk = villager.gameObject.AddComponent<NPCMove>();
+        walk.moveSpeed = 2;
+        walk.idleTime = 3;
+        walk.moveTime = 2;
+        walk.speech = "Lovely night for a fire!";
+        walk.an = villager.transform.GetChild(0).GetComponent<Animator>();
+
+        var enemy = Character("Enemy", 20, 0, 4, speech).gameObject.AddComponent<Enemy>();
+        enemy.moveSpeed = 3;
+        enemy.aggroRange = 5f;
+        enemy.damageRange = 1.5f;
+
+        var gate = Obj("Gate", 20, 12);
+        Art(gate, "GateClosed");
+        gate.AddComponent<Gate>().openedSprite = new Sprite("GateOpen");
+        var guard = Character("Guard", 0, -2, 3, speech, gate).gameObject.AddComponent<Guard>();
+        Box(Obj("Bars", 0, 0, gate), 3);
+        guard.damageRange = 1.2f;
+
+        var spearman = Character("Spearman", 20, -12, 6, speech);
+        Art(Obj("Spear", 0.5f, 0, spearman.gameObject), "Spear");
+        spearman.gameObject.AddComponent<Spearman>().damageRange = 1.5f;
+
+        var dog = Obj("Dog", -3, -3);
+        Art(dog, "Dog");
+        var follow = dog.AddComponent<FollowScript>();
+        follow.moveSpeed = 4;
+        follow.followDistance = 2f;
+    }
+
+    /// <summary>A character tagged Damageable on layer 9: body at child 0, health bar at child 1.</summary>
+    static NPC Character(string name, float x, float z, int hp, GameObject speech, GameObject parent = null)
+    {
+        var g = Obj(name, x, z, parent, "Damageable", 9);
+        var body = Obj("Body", parent: g);
+        Art(body, name).sharedMaterial = new Material("CharacterMaterial");
+        body.AddComponent<Animator>();
+        var bar = Obj("HealthBar", 0, 1, g).AddComponent<Slider>();
+        Box(g);
+        g.AddComponent<Rigidbody>().drag = 8f;
+        var npc = g.AddComponent<NPC>();
+        npc.description = "Someone from the town.";
+        npc.isHeavy = true;
+        npc.maxHp = hp;
+        npc.healRate = 3f;
+        npc.slider = bar;
+        npc.speechPrefab = speech;
+        npc.audioSource = Sound(g, Clip("Ouch"));
+        return npc;
     }
 }

@@ -9,19 +9,12 @@ public class FireTests
     static Fireplace Fire => Get<Fireplace>("Fire");
     static Transform Camera => Find("Main Camera").transform;
 
-    static Host Lit(params string[] more)
-    {
-        var host = Game(Light);
-        foreach (var c in more) host.Run(c);
-        return host;
-    }
-
     [Fact]
     public void MatchLightsTheFire()
     {
         var host = Game("start", "move 0 1 0.5", "click 0 5");
         Assert.False(Fire.fireStarted);
-        host = Lit();
+        host = Game(Light);
         Assert.True(Fire.fireStarted);
         Assert.Equal(30f, Fire.currentFuel);
         Assert.Null(Get<PlayerInventory>("Player").held);
@@ -64,7 +57,7 @@ public class FireTests
     [Fact]
     public void FuelDrainsFrom26SecondsOnAndSpeedsUp()
     {
-        var host = Lit("wait 24");
+        var host = Lit("wait 20");
         Assert.Equal(30f, Fire.currentFuel);
         host.Run("wait 10");
         float fuel = Fire.currentFuel, rate = Fire.decayRate;
@@ -103,7 +96,7 @@ public class FireTests
     [Fact]
     public void EmptyFireLosesAndRestartBringsAFreshGame()
     {
-        var host = Lit("wait 90");
+        var host = Lit("wait 86");
         Assert.Equal("There is no Restart button on screen.\n", host.Run("restart"));
         host.Run("wait 7");
         Assert.True(Find("LoseScreen").activeSelf);
@@ -122,7 +115,7 @@ public class FireTests
     [Fact]
     public void TutorialsShowStepByStepThenStop()
     {
-        var host = Lit("wait 11");
+        var host = Lit("wait 7");
         var first = Find("MoveTutorial").transform;
         Assert.True(first.GetChild(0).gameObject.activeSelf);
         Assert.InRange(first.GetChild(0).GetComponent<CanvasRenderer>().GetAlpha(), 0.1f, 1f);

@@ -18,6 +18,32 @@ public static class Play
 
     public static T Get<T>(string name) => Find(name).GetComponent<T>();
 
+    /// <summary>Lights the fire and waits for the tutorial to go, so the player can walk anywhere.</summary>
+    public static Host Lit(params string[] more)
+    {
+        var host = Game("start", "click 1 1", "move 0 1 0.5", "click 0 5", "wait 4");
+        foreach (var c in more) host.Run(c);
+        return host;
+    }
+
+    /// <summary>Walks toward an object in short steps until it is within reach.</summary>
+    public static void Approach(Host host, string name, float reach)
+    {
+        for (int i = 0; i < 200; i++)
+        {
+            var d = Find(name).transform.position - Find("Player").transform.position;
+            if (new Vector3(d.x, 0, d.z).magnitude < reach) return;
+            host.Run(Mathf.Abs(d.x) > Mathf.Abs(d.z) ? $"move {System.Math.Sign(d.x)} 0 0.1" : $"move 0 {System.Math.Sign(d.z)} 0.1");
+        }
+    }
+
+    /// <summary>Clicks an object where it is now.</summary>
+    public static void Click(Host host, string name)
+    {
+        var at = Find(name).transform.position;
+        host.Run($"click {at.x:0.00} {at.z:0.00}");
+    }
+
     public static int Count(string name) => Engine.SceneObjects.Count(g => g.name == name);
 
     /// <summary>The text of the newest thought bubble on screen.</summary>
