@@ -250,6 +250,7 @@ public static partial class Scenes
         Gathering(fireplace);
         Boss(fireplace);
         Characters();
+        Buildings();
     }
 
     static GameObject Prefab(string name)
@@ -425,5 +426,29 @@ public static partial class Scenes
         npc.speechPrefab = speech;
         npc.audioSource = Sound(g, Clip("Ouch"));
         return npc;
+    }
+
+    /// <summary>A house whose roof hides while the player is inside, a signpost drawn by depth, and the dev material.</summary>
+    static void Buildings()
+    {
+        var house = Obj("House", -5, -2);
+        Box(house, 3, true);
+        house.AddComponent<RoofTriggers>().exitDirection = Direction.South;
+        Art(Obj("Roof", -5, -2, tag: "Roof"), "Roof");
+
+        var sign = Obj("Signpost");
+        sign.transform.position = new Vector3(-9, 0.3f, 2);
+        Art(sign, "Signpost").sortingLayerName = "BehindPlayer";
+        var trigger = sign.AddComponent<BoxCollider2D>();
+        trigger.size = new Vector3(2, 1, 0);
+        trigger.isTrigger = true;
+        sign.AddComponent<PlayerEnterableObject>();
+
+        var shared = new Material("BlockMaterial");
+        shared.SetInt("_Enabled", 1);
+        var dev = Obj("DevBlock", -3, 5);
+        Art(dev, "DevBlock").sharedMaterial = shared;
+        dev.AddComponent<DevMaterial>();
+        Art(Obj("Block", -2, 5), "Block").sharedMaterial = shared;
     }
 }
