@@ -73,6 +73,7 @@ public class CharacterTests
     public void EnemyChasesInRangeAndHitsWithCooldown()
     {
         var host = Lit();
+        Assert.NotEqual(20f, Find("Enemy").transform.position.x); // wanders while the player is far
         Approach(host, "Enemy", 4.5f);
         var enemy = Find("Enemy").transform;
         float gap = Vector3.Distance(enemy.position, Find("Player").transform.position);

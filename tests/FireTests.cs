@@ -33,7 +33,10 @@ public class FireTests
     [Fact]
     public void WoodAndBucketFeedTheFire()
     {
-        var host = Lit("move 1 0 0.3", "click 3 1", "click 0 5");
+        var host = Lit("click -1 1", "click 0 5"); // a stone does not burn
+        Assert.Equal(30f, Fire.accumulatedFuel);
+        Assert.Equal("Stone", Get<PlayerInventory>("Player").held.name);
+        foreach (var c in new[] { "drop", "move 1 0 0.3", "click 3 1", "click 0 5" }) host.Run(c);
         Assert.Equal(50f, Fire.currentFuel);
         Assert.Equal(50f, Fire.slider.value);
         Assert.Null(Find("Wood"));
