@@ -41,17 +41,9 @@ public class Host
         switch (verb)
         {
             case "start":
-                var menu = Active<MenuScript>();
-                if (menu == null) return "There is no Start button on screen.\n";
-                menu.StartGame();
-                Frames(2);
-                return "";
+                return Press<MenuScript>("Start", menu => menu.StartGame());
             case "restart":
-                var reload = Active<ReloadHandler>();
-                if (reload == null) return "There is no Restart button on screen.\n";
-                reload.Reload();
-                Frames(2);
-                return "";
+                return Press<ReloadHandler>("Restart", reload => reload.Reload());
             case "move":
                 if (n.Length != 3) throw new FormatException();
                 Input.SetAxis("Horizontal", Math.Sign(n[0]));
@@ -100,6 +92,16 @@ public class Host
             default:
                 return $"'{verb}' is not a command: start, restart, move, wait, point, click, rclick, key, scroll, drop, show.\n";
         }
+    }
+
+    /// <summary>Presses a button that is on screen, or says it isn't there.</summary>
+    string Press<T>(string button, Action<T> onClick) where T : Component
+    {
+        var target = Active<T>();
+        if (target == null) return $"There is no {button} button on screen.\n";
+        onClick(target);
+        Frames(2);
+        return "";
     }
 
     static int Seconds(float s) => (int)Math.Round(s / Time.fixedDeltaTime);

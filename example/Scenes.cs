@@ -72,9 +72,12 @@ public static partial class Scenes
         return s;
     }
 
-    static PickUppable Item(string name, float x, float z, string description, bool heavy = false)
+    static PickUppable Item(string name, float x, float z, string description, bool heavy = false) =>
+        Item<PickUppable>(name, x, z, description, heavy);
+
+    static T Item<T>(string name, float x, float z, string description, bool heavy = false) where T : PickUppable, new()
     {
-        var item = Usable<PickUppable>(name, x, z, description);
+        var item = Usable<T>(name, x, z, description);
         item.isHeavy = heavy;
         item.gameObject.AddComponent<Rigidbody>().drag = 10f;
         return item;
@@ -287,13 +290,14 @@ public static partial class Scenes
 
         var bucket = Item("Bucket", 4, 3, "An empty bucket.").gameObject.AddComponent<Bucket>();
         bucket.defaultSprite = bucket.GetComponent<SpriteRenderer>().sprite;
+        var oilStain = Prefab("OilStain");
         foreach (var (name, z) in new[] { ("Oil", 3f), ("OilSpill", 1.5f) })
         {
             var oil = Usable<Liquid>(name, 6, z, "A pool of crude oil.");
             oil.liquidName = "Oil";
             oil.burnValue = 50;
             oil.bucketSprite = new Sprite("BucketOil");
-            oil.destroyedPrefab = Prefab("OilStain");
+            oil.destroyedPrefab = oilStain;
             oil.clip = Clip("Slosh");
         }
 
@@ -354,21 +358,16 @@ public static partial class Scenes
         demon.endExplosion.AddComponent<ParticleSystem>().Play();
         fireplace.demon = demon.gameObject.MakePrefab();
 
-        var gun = Obj("Gun", 3, -3, layer: 9);
-        Art(gun, "Gun");
-        Box(gun);
-        gun.AddComponent<Rigidbody>().drag = 10f;
-        var gunScript = gun.AddComponent<Gun>();
-        gunScript.description = "A gun. Click away from things to shoot.";
-        gunScript.damage = 50;
-        gunScript.knockback = 1f;
-        gunScript.firerate = 0.3f;
-        var bullet = Prefab("Bullet");
-        bullet.AddComponent<Bullet>().speed = 15f;
-        bullet.GetComponent<Bullet>().time = 2f;
-        bullet.AddComponent<Rigidbody>();
-        Box(bullet, 0.3f, true);
-        gunScript.bulletPrefab = bullet;
+        var gun = Item<Gun>("Gun", 3, -3, "A gun. Click away from things to shoot.");
+        gun.damage = 50;
+        gun.knockback = 1f;
+        gun.firerate = 0.3f;
+        gun.bulletPrefab = Prefab("Bullet");
+        var bullet = gun.bulletPrefab.AddComponent<Bullet>();
+        bullet.speed = 15f;
+        bullet.time = 2f;
+        gun.bulletPrefab.AddComponent<Rigidbody>();
+        Box(gun.bulletPrefab, 0.3f, true);
     }
 
     /// <summary>Townsfolk, an enemy, the gate and its guard, the spearman, and a follower.</summary>

@@ -111,8 +111,7 @@ namespace UnityEngine
             if (method == null) return;
             try
             {
-                var result = method.Invoke(target, argument == null ? null : new[] { argument });
-                if (result is IEnumerator routine) StartCoroutine((MonoBehaviour)target, routine);
+                method.Invoke(target, argument == null ? null : new[] { argument });
             }
             catch (TargetInvocationException e)
             {
@@ -264,7 +263,7 @@ namespace UnityEngine
                 var copy = c.Copy();
                 if (copy is Behaviour b) b.awoken = b.started = false;
                 if (copy is Renderer r) r.Unshare();
-                g.AttachCopy(copy);
+                g.Attach(copy);
                 map[c] = copy;
             }
             foreach (var child in original.transform.children) CloneTree(child.gameObject, map).transform.SetParent(g.transform, false);

@@ -61,7 +61,7 @@ namespace UnityEngine
             if (enterScene) Engine.Enter(this, true);
         }
 
-        void Attach(Component c)
+        internal void Attach(Component c)
         {
             c.gameObject = this;
             components.Add(c);
@@ -75,8 +75,6 @@ namespace UnityEngine
             if (inScene && activeInHierarchy) Engine.Wake(this);
             return c;
         }
-
-        internal void AttachCopy(Component c) => Attach(c);
 
         public bool activeSelf => active;
         public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
