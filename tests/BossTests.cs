@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -9,9 +8,8 @@ public class BossTests
     /// <summary>Lights the fire and feeds it wood, four uranium and a reward uranium: the last stage.</summary>
     static Host Boss()
     {
-        var host = Game("start", "click 1 1", "move 0 1 0.5", "click 0 5", "move 1 0 0.3", "click 3 1", "click 0 5",
-            "move -1 0 1.3", "move 0 1 0.7", "click -4 7", "click -7 7", "click -7 7", "click -7 7", "click -7 7", "click -7 7",
-            "click -6.5 6.5", "click -7.5 5.5", "click -6.5 5.5", "click -7.5 6.5", "move 1 0 0.8");
+        var host = Lit(BrokenTank);
+        foreach (var c in new[] { "click -6.5 6.5", "click -7.5 5.5", "click -6.5 5.5", "click -7.5 6.5", "move 1 0 0.8" }) host.Run(c);
         for (int key = 2; key <= 5; key++)
         {
             host.Run("key " + key);

@@ -73,8 +73,7 @@ public class FireTests
     [Fact]
     public void FireGrowsOneStagePerFeedingAndGivesItsReward()
     {
-        var host = Lit("move 1 0 0.3", "click 3 1", "click 0 5", "move -1 0 1.3", "move 0 1 0.7", "click -4 7");
-        for (int i = 0; i < 5; i++) host.Run("click -7 7");
+        var host = Lit(BrokenTank);
         host.Run("click -6.5 6.5");
         host.Run("key 2");
         host.Run("move 1 0 0.8");

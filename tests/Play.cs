@@ -26,6 +26,10 @@ public static class Play
         return host;
     }
 
+    /// <summary>From a lit fire: feeds it the wood, takes the sword and breaks the uranium tank into four drops.</summary>
+    public static readonly string[] BrokenTank = { "move 1 0 0.3", "click 3 1", "click 0 5", "move -1 0 1.3", "move 0 1 0.7",
+        "click -4 7", "click -7 7", "click -7 7", "click -7 7", "click -7 7", "click -7 7" };
+
     /// <summary>Walks toward an object in short steps until it is within reach.</summary>
     public static void Approach(Host host, string name, float reach)
     {
