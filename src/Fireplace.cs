@@ -73,8 +73,8 @@ public class Fireplace : MonoBehaviour
         // current one is active.
         transform.GetChild(stage).gameObject.SetActive(false);
         if(stage < 3){
-            StartCoroutine(FocusOnFire());
             stage++;
+            StartCoroutine(FocusOnFire());
             transform.GetChild(stage).gameObject.SetActive(true);
         }else{
             FinalStage();
@@ -145,6 +145,8 @@ public class Fireplace : MonoBehaviour
         sun.GetComponent<Animation>().Stop();
         sun.GetComponent<Sun>().bossMode();
         musicController.GetComponent<MusicController>().BossFight();
+        // A FocusOnFire still waiting dies with this object, so the camera is handed back here.
+        mainCamera.GetComponent<SmoothCameraFollow>().target = player.transform;
         Destroy(this.gameObject);
     }
 
@@ -154,15 +156,16 @@ public class Fireplace : MonoBehaviour
     /// </summary>
     IEnumerator FocusOnFire(){
         drainFuel = false;
+        // The stage reached when the coroutine starts: 0 on lighting, else the one just grown to.
+        int reached = stage;
         var script = mainCamera.GetComponent<SmoothCameraFollow>();
         script.target = transform;
         yield return new WaitForSeconds(8);
-        if(stage>0){
+        if(reached>0){
             PlayFireAudio(0);
             rewardParticle.Play();
-            // stage was already incremented, so stage-1 picks the reward for the completed
-            // threshold.
-            Instantiate(rewards[stage-1], rewardParticle.transform.position, Quaternion.identity);
+            // reached-1 picks the reward for the completed threshold.
+            Instantiate(rewards[reached-1], rewardParticle.transform.position, Quaternion.identity);
             
         }
         yield return new WaitForSeconds(2f);

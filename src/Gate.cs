@@ -13,10 +13,10 @@ public class Gate : MonoBehaviour
 
     private void Update()
     {
-        // Runs every frame after the guard dies since opened is never set; the collider on the
-        // second child is the blocking one.
+        // The collider on the second child is the blocking one.
         if(!opened && guard.dead)
         {
+            opened = true;
             transform.GetChild(1).GetComponent<Collider>().enabled = false;
             GetComponentInChildren<SpriteRenderer>().sprite = openedSprite;
         }

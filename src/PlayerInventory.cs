@@ -167,7 +167,7 @@ public class PlayerInventory : MonoBehaviour
         if (freeSlot == -1) {
             DropHeldItem();
 
-            invUI.transform.GetChild(selectedSlot).GetComponent<Image>().color = Color.white;
+            invUI.transform.GetChild(selectedSlot).GetComponent<Image>().color = activeSlotColor;
             inventory[selectedSlot]?.gameObject.SetActive(false);
             freeSlot = selectedSlot;
         }

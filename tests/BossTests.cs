@@ -5,11 +5,11 @@ using static Play;
 
 public class BossTests
 {
-    /// <summary>Lights the fire and feeds it wood, four uranium and a reward uranium: the last stage.</summary>
+    /// <summary>Lights the fire and feeds it wood, four uranium and a reward uranium: the last stage, less than 10 s after the one before.</summary>
     static Host Boss()
     {
         var host = Lit(BrokenTank);
-        foreach (var c in new[] { "click -6.5 6.5", "click -7.5 5.5", "click -6.5 5.5", "click -7.5 6.5", "move 1 0 0.8" }) host.Run(c);
+        foreach (var c in new[] { "click -6.5 6.5", "click -7.5 5.5", "click -6.5 5.5", "click -7.5 6.5", "wait 4", "move 1 0 0.8" }) host.Run(c);
         for (int key = 2; key <= 5; key++)
         {
             host.Run("key " + key);
@@ -46,6 +46,11 @@ public class BossTests
         host.Run("wait 1.1");
         Assert.True(music.bossFight.isPlaying);
         Assert.Null(Get<CameraShake>("Main Camera"));
+        host.Run("move 1 0 1");
+        host.Run("wait 1");
+        var player = Find("Player").transform.position;
+        Assert.Equal(player.x, Find("Main Camera").transform.position.x, 0.2f);
+        Assert.Equal(player.z, Find("Main Camera").transform.position.z, 0.2f);
     }
 
     [Fact]
@@ -70,10 +75,10 @@ public class BossTests
         host.Run("click 0 5"); // bare hands
         Assert.Equal(399f, BossBar.value);
         Assert.True(BossBar.gameObject.activeSelf);
+        host.Run("wait 4.6"); // the shake is over and the camera is back on the player
         host.Run("key 1");
-        host.Run("click 0 5"); // the sword
+        Click(host, "Demon(Clone)"); // the sword
         Assert.Equal(395f, BossBar.value);
-        host.Run("wait 4");
         host.Run("move 0 -1 1.6");
         host.Run("click 3 -3");
         host.Run("key 2");

@@ -103,6 +103,16 @@ public class CharacterTests
         host.Run("wait 0.1");
         Assert.False(Get<Collider>("Bars").enabled);
         Assert.Equal("GateOpen", Get<SpriteRenderer>("Gate").sprite.name);
+        var errors = new System.IO.StringWriter();
+        var stderr = System.Console.Error;
+        System.Console.SetError(errors);
+        Approach(host, "Guard", 2.5f);
+        Click(host, "Guard"); // the body is carried off; the gate stays open
+        host.Run("wait 0.1");
+        System.Console.SetError(stderr);
+        Assert.Equal(Find("Player").transform, Find("Guard").transform.parent.parent.parent);
+        Assert.Equal("", errors.ToString());
+        Assert.False(Get<Collider>("Bars").enabled);
     }
 
     [Fact]

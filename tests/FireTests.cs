@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -52,6 +53,10 @@ public class FireTests
         host.Run("move -1 0 0.9");
         host.Run("click 0 5");
         Assert.Equal(100f, Fire.accumulatedFuel);
+        host.Run("wait 7.5"); // lighting gave no reward; the growth to 60 gives one
+        Assert.Empty(Rewards());
+        host.Run("wait 1");
+        Assert.Equal(new[] { "Wood(Clone)" }, Rewards());
         var bucket = Get<Bucket>("Bucket");
         Assert.Null(bucket.content);
         Assert.Equal(bucket, Get<PlayerInventory>("Player").held.GetComponent<Bucket>());
@@ -71,29 +76,27 @@ public class FireTests
     }
 
     [Fact]
-    public void FireGrowsOneStagePerFeedingAndGivesItsReward()
+    public void FireGrowsOneStagePerFeedingAndGivesEachItsReward()
     {
         var host = Lit(BrokenTank);
-        host.Run("click -6.5 6.5");
-        host.Run("key 2");
-        host.Run("move 1 0 0.8");
-        host.Run("click 0 5");
+        foreach (var c in new[] { "click -6.5 6.5", "click -7.5 5.5", "click -6.5 5.5", "move 1 0 0.8", "key 2", "click 0 5" }) host.Run(c);
         Assert.Equal(150f, Fire.accumulatedFuel);
         Assert.False(Find("Stage0").activeSelf);
         Assert.True(Find("Stage1").activeSelf);
         Assert.False(Find("Stage2").activeSelf);
         Assert.Equal(Fire.transform, Camera.GetComponent<SmoothCameraFollow>().target);
-        Assert.Null(Find("Wood(Clone)"));
+        foreach (var c in new[] { "key 3", "click 0 5", "key 4", "click 0 5" }) host.Run(c);
+        Assert.True(Find("Stage3").activeSelf);
+        Assert.Empty(Rewards());
         host.Run("wait 8");
-        Assert.Equal(new Vector3(2, 0, 5).x, Find("Wood(Clone)").transform.position.x);
-        Assert.InRange(Fire.slider.maxValue, 120f, 150f);
-        host.Run("click -6.5 5.5"); // out of reach: walk back for another uranium
-        host.Run("move -1 0 0.8");
-        host.Run("click -6.5 5.5");
-        host.Run("move 1 0 0.8");
-        host.Run("click 0 5");
-        Assert.True(Find("Stage2").activeSelf);
+        Assert.Equal(new[] { "Coal(Clone)", "Uranium(Clone)", "Wood(Clone)" }, Rewards());
+        Assert.InRange(Fire.slider.maxValue, 440f, 480f);
     }
+
+    /// <summary>The names of what lies on the fire's reward spot.</summary>
+    static string[] Rewards() => Engine.SceneObjects
+        .Where(g => g.name.EndsWith("(Clone)") && Mathf.Abs(g.transform.position.x - 2f) + Mathf.Abs(g.transform.position.z - 5f) < 0.1f)
+        .Select(g => g.name).OrderBy(n => n).ToArray();
 
     [Fact]
     public void EmptyFireLosesAndRestartBringsAFreshGame()

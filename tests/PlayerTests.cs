@@ -85,6 +85,7 @@ public class PlayerTests
         Assert.Equal("Twig", Inventory.inventory[0].name);
         Assert.Null(Find("Match").transform.parent);
         Assert.Equal("Twig", Icon(0).sprite.name);
+        Assert.Equal(Inventory.activeSlotColor, Slot(0).color);
     }
 
     [Fact]
