@@ -51,7 +51,6 @@ public class Host
                 Frames(Seconds(n[2]));
                 Input.SetAxis("Horizontal", 0);
                 Input.SetAxis("Vertical", 0);
-                Frames(1);
                 return "";
             case "wait":
                 if (n.Length != 1) throw new FormatException();
@@ -132,6 +131,9 @@ public class Host
         if (match)
         {
             text.Append(new string(' ', depth * 2)).Append(g.name).Append(' ').Append(g.transform.position);
+            var e = g.transform.eulerAngles;
+            var rotation = $"({Degrees(e.x)}, {Degrees(e.y)}, {Degrees(e.z)})";
+            if (rotation != "(0, 0, 0)") text.Append(" rot=").Append(rotation);
             foreach (var c in g.GetComponents(typeof(Component))) text.Append(State(c));
             text.Append('\n');
         }
@@ -143,16 +145,23 @@ public class Host
         Text t => $" text=\"{t.text}\"",
         Slider s => $" slider={s.value:0.#}/{s.maxValue:0.#}",
         Image i => $" image={i.sprite?.name ?? "none"} color={i.color}",
-        SpriteRenderer s => $" sprite={s.sprite?.name ?? "none"}" + (s.flipX ? " flipped" : "") + (s.sortingLayerName == "Default" ? "" : $" order={s.sortingOrder} layer={s.sortingLayerName}"),
-        Renderer r when r.sharedMaterial != null => $" material={r.sharedMaterial.name}",
+        SpriteRenderer s => $" sprite={s.sprite?.name ?? "none"}" + (s.flipX ? " flipped" : "") + (s.sortingLayerName == "Default" ? "" : $" order={s.sortingOrder} layer={s.sortingLayerName}") + Material(s),
+        Renderer r => Material(r),
+        Camera cam => $" view={2f / cam.projectionMatrix.m00:0.##}x{2f / cam.projectionMatrix.m11:0.##}",
         CanvasRenderer r => $" alpha={r.GetAlpha():0.##}",
         Collider col => $" collider={(col.enabled ? "on" : "off")}",
         Collider2D col => $" collider2D={(col.enabled ? "on" : "off")}",
-        Animator a => $" animation={a.state}" + (a.enabled ? "" : " (stopped)"),
+        Animator a => $" animation={a.state}" + (a.normalizedTime == 0f ? "" : $"@{a.normalizedTime:0.##}") + (a.enabled ? "" : " (stopped)"),
         Animation a => a.playing ? " animation=playing" : " animation=stopped",
         AudioSource a => a.isPlaying ? $" sound={a.Sounding.name}" : "",
         ParticleSystem p => p.isPlaying ? $" particles={p.emission.rateOverTime.constant:0}/s" : "",
         Light l => $" light={l.color} x{l.intensity:0.##}",
         _ => "",
     };
+
+    static string Degrees(float a) => Mathf.Abs(a) < 0.05f || a >= 359.95f ? "0" : a.ToString("0.#");
+
+    /// <summary>The material the renderer uses, with the values set on it.</summary>
+    static string Material(Renderer r) => r.sharedMaterial == null ? ""
+        : $" material={r.sharedMaterial.name}" + string.Concat(r.sharedMaterial.Values.Select(v => $" {v.Key}={v.Value:0.##}"));
 }

@@ -122,7 +122,7 @@ public static partial class Scenes
         ui.fadeDuration = 2f;
         ui.tutFadeDuration = 1.5f;
         var loseScreen = Obj("LoseScreen", parent: canvas, active: false);
-        Label(loseScreen, "The fire went out");
+        Label(loseScreen, "Game over");
         Obj("Restart", parent: loseScreen).AddComponent<ReloadHandler>();
         ui.winText = Obj("WinText", parent: canvas, active: false);
         Label(ui.winText, "You won!");

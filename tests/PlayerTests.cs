@@ -12,13 +12,15 @@ public class PlayerTests
     [Fact]
     public void WalkMovesFiveUnitsASecondWithAnimationAndSteps()
     {
-        Game("start", "move 1 0 1");
-        Assert.Equal(new Vector3(5, 0, 0).x, Find("Player").transform.position.x, 2);
+        var host = Game("start", "move 1 0 1");
         var body = Get<Animator>("Body");
+        Assert.Equal("WalkRight", body.state);
+        host.Run("wait 0.02");
+        Assert.Equal(new Vector3(5, 0, 0).x, Find("Player").transform.position.x, 2);
         Assert.Equal("Idle", body.state);
         Assert.Equal(0.5f, body.normalizedTime); // idle after WalkRight
         Assert.StartsWith("Step", Get<AudioSource>("Feet").Sounding.name);
-        Game("start", "move 1 1 1");
+        Game("start", "move 1 1 1", "wait 0.02");
         Assert.Equal(5f, Find("Player").transform.position.magnitude, 2);
     }
 

@@ -34,8 +34,7 @@ public class WorldTests
     public void DevMaterialTurnsOffOnlyItsOwnMaterial()
     {
         Game("start");
-        Assert.Equal(0, Get<Renderer>("DevBlock").material.GetInt("_Enabled"));
+        Assert.Equal(0, Get<Renderer>("DevBlock").sharedMaterial.GetInt("_Enabled"));
         Assert.Equal(1, Get<Renderer>("Block").sharedMaterial.GetInt("_Enabled"));
-        Assert.Equal(1, Get<Renderer>("DevBlock").sharedMaterial.GetInt("_Enabled"));
     }
 }

@@ -101,17 +101,31 @@ namespace UnityEngine
         public int GetInt(string property) => (int)GetFloat(property);
         public void SetFloat(string property, float value) => values[property] = value;
         public float GetFloat(string property) => values.TryGetValue(property, out var v) ? v : 0f;
+
+        /// <summary>The values set on this material, for the host to show.</summary>
+        public IReadOnlyDictionary<string, float> Values => values;
     }
 
     public class Renderer : Component
     {
         public Material sharedMaterial;
-        Material own;
+        bool owned;
 
-        /// <summary>This renderer's own copy of its shared material, made on first use.</summary>
-        public Material material => own ??= sharedMaterial == null ? null : new Material(sharedMaterial);
+        /// <summary>On first use, gives this renderer its own copy of its material, which it uses from then on.</summary>
+        public Material material
+        {
+            get
+            {
+                if (!owned && sharedMaterial != null)
+                {
+                    sharedMaterial = new Material(sharedMaterial);
+                    owned = true;
+                }
+                return sharedMaterial;
+            }
+        }
 
-        internal void Unshare() => own = null;
+        internal void Unshare() => owned = false;
     }
 
     public class SpriteRenderer : Renderer
