@@ -187,7 +187,7 @@ public class Fireplace : MonoBehaviour
 
     /// <summary>
     /// Drain starts 26 seconds after lighting; decay growth switches to initialDecayGrowth 20
-    /// seconds after that.
+    /// seconds after that, still multiplied for each stage already reached.
     /// </summary>
     IEnumerator StartUITutorial(){
         yield return new WaitForSeconds(10);
@@ -195,7 +195,7 @@ public class Fireplace : MonoBehaviour
         yield return new WaitForSeconds(16);
         canDrain = true;
         yield return new WaitForSeconds(20);
-        decayGrowth = initialDecayGrowth;
+        decayGrowth = initialDecayGrowth * pow(4.5f, stage);
     }
 
     void Lose(){

@@ -71,6 +71,7 @@ public class NPC : PickUppable
             if (healTimer < 0)
             {
                 hp++;
+                slider.value = hp;
                 healTimer = healRate;
             }
         }

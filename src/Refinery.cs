@@ -45,9 +45,9 @@ public class Refinery : SelectableObject
     {
         Bucket heldBucket = inventory.held?.GetComponent<Bucket>();
         Debug.Log(heldBucket?.content?.liquidName);
-        // Only accepts oil while not full, so a finished batch must be bucketed out before
-        // refining again.
-        if(heldBucket?.content?.liquidName == "Oil" && !full)
+        // Only accepts oil while neither refining nor full, so a batch must finish and be
+        // bucketed out before refining again.
+        if(heldBucket?.content?.liquidName == "Oil" && !full && !refining)
         {
             heldBucket.Empty();
             StartRefining();

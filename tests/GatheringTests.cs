@@ -96,6 +96,17 @@ public class GatheringTests
     }
 
     [Fact]
+    public void RefineryTakesNoOilWhileRefining()
+    {
+        var host = Game("start", "move 1 0 1", "move 0 1 0.9", "click 4 3", "click 6 3", "click 6 6",
+            "move 0 -1 1", "click 6 1.5", "move 0 1 1", "click 6 6");
+        Assert.Equal("Oil", Get<Bucket>("Bucket").content.liquidName);
+        Assert.Equal(1, Count("Clock(Clone)"));
+        host.Run("wait 6.1");
+        Assert.True(Get<Refinery>("Refinery").full);
+    }
+
+    [Fact]
     public void LeverFlipsOnce()
     {
         var host = Game("start", "move 1 0 0.8", "move 0 -1 0.6", "click 4 -3");

@@ -200,5 +200,6 @@ namespace Unity.Mathematics
     {
         public static float lerp(float x, float y, float s) => x + s * (y - x);
         public static float clamp(float x, float a, float b) => Math.Clamp(x, a, b);
+        public static float pow(float x, float y) => MathF.Pow(x, y);
     }
 }
