@@ -26,9 +26,8 @@ public class MusicController : MonoBehaviour
     IEnumerator PlayMusic(){
         while(true){
             // Random.Range with int arguments excludes the upper bound, so every clip index is
-            // valid; the cast is redundant but harmless.
-            var newClip = (int)Random.Range(0, musicClips.Length);
-            AudioClip clip = musicClips[newClip];
+            // valid.
+            AudioClip clip = musicClips[Random.Range(0, musicClips.Length)];
             audioSource.PlayOneShot(clip);
             // Picks a new clip every three minutes regardless of clip length, so tracks can
             // overlap or leave gaps; lastClip is never set.
