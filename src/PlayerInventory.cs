@@ -118,7 +118,7 @@ public class PlayerInventory : MonoBehaviour
         held.GetComponent<Collider>().enabled = true;
         held.transform.parent = null;
         held.transform.position = transform.position;
-        held.transform.localEulerAngles = new Vector3(0, 0, 0);
+        held.transform.localEulerAngles = Vector3.zero;
 
         ClearSlotIcon(selectedSlot);
 
@@ -183,8 +183,8 @@ public class PlayerInventory : MonoBehaviour
         item.GetComponent<Collider>().enabled = false;
 
         item.transform.parent = heldSpot;
-        item.transform.localPosition = new Vector3(0, 0, 0);
-        item.transform.localEulerAngles = new Vector3(0, 0, 0);
+        item.transform.localPosition = Vector3.zero;
+        item.transform.localEulerAngles = Vector3.zero;
 
         // Needs a SpriteRenderer somewhere under the item, inactive ones included, for the slot
         // icon.
@@ -207,7 +207,7 @@ public class PlayerInventory : MonoBehaviour
         var image = invUI.transform.GetChild(index).GetChild(0).GetComponent<Image>();
         image.sprite = null;
         // Fully transparent so an empty slot shows no icon.
-        image.color = new Color(0, 0, 0, 0);
+        image.color = Color.clear;
     }
 
 }

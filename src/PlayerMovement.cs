@@ -63,7 +63,7 @@ public class PlayerMovement : MonoBehaviour
                 an.Play("Idle", 0, animationStates[lastAnim]/4 + 0.25f);
             }
         } else {
-            movement = new Vector3(0,0,0);
+            movement = Vector3.zero;
         }
     }
 
